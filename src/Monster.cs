@@ -45,10 +45,11 @@ namespace UnityStandardAssets.Characters.FirstPerson
                 holeBlock.SetActive(false);
                 Dialogue_Objective.instance.DialogueText.GetComponent<Text>().text = "What is that sound?! Oh no! I have to jump in the hole!";
                 Dialogue_Objective.instance.ObjectiveText.GetComponent<Text>().text = "";
-                // Guard so the objective pop-up is scheduled only once even though this block
-                // repeats each frame.
+                // Guard so the warning fades in and the objective pop-up is scheduled only once
+                // even though this block repeats each frame.
                 if (!destroyedText)
                 {
+                    Dialogue_Objective.instance.DialogueText.GetComponent<Animation>().Play("TextFadeIn");
                     Dialogue_Objective.instance.Invoke("Objective", 3.5f);
                     destroyedText = true;
                 }
