@@ -138,7 +138,7 @@ public static class GameScene
                 break;
             case "walk":
                 if (target == null) return arg == null ? "Walk where?" : "No object named " + arg;
-                if (!Player.GetComponent<FirstPersonController>().enabled) return "The player cannot move now";
+                if (!CanMove) return "The player cannot move now";
                 Player.transform.position = target.transform.position;
                 Engine.Frame();
                 break;
@@ -163,7 +163,9 @@ public static class GameScene
         return Status();
     }
 
+    public static bool CanMove => Player.GetComponent<FirstPersonController>().enabled;
+
     public static string Status() =>
         FormattableString.Invariant($"[{Time.time,7:F2}] Player at {Player.transform.position}, ") +
-        (Player.GetComponent<FirstPersonController>().enabled ? "can move" : "frozen");
+        (CanMove ? "can move" : "frozen");
 }

@@ -19,7 +19,7 @@ public class JobTests
     static string Clip(string name) => Find(name).GetComponent<Animation>().lastClip;
     static string Text(string name) => Find(name).GetComponent<Text>().text;
     static int Plays(string name) => Find(name).GetComponent<AudioSource>().playCount;
-    static bool CanMove => GameScene.Player.GetComponent<FirstPersonController>().enabled;
+    static bool CanMove => GameScene.CanMove;
     static Vector3 At => GameScene.Player.transform.position;
 
     [Fact]
