@@ -22,7 +22,7 @@ namespace UnityStandardAssets.Characters.FirstPerson
         public GameObject blackScreen;
         public GameObject holeBlock;
         public AudioSource caveAmbience;
-        private bool destroyedText;
+        private bool warningShown;
 
         public static Monster instance;
 
@@ -47,11 +47,11 @@ namespace UnityStandardAssets.Characters.FirstPerson
                 Dialogue_Objective.instance.ObjectiveText.GetComponent<Text>().text = "";
                 // Guard so the warning fades in and the objective pop-up is scheduled only once
                 // even though this block repeats each frame.
-                if (!destroyedText)
+                if (!warningShown)
                 {
                     Dialogue_Objective.instance.DialogueText.GetComponent<Animation>().Play("TextFadeIn");
                     Dialogue_Objective.instance.Invoke("Objective", 3.5f);
-                    destroyedText = true;
+                    warningShown = true;
                 }
                 caveAmbience.volume = 0.5f;
                 GetComponent<BoxCollider>().enabled = true;
